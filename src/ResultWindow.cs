@@ -158,29 +158,7 @@ public class ResultWindow : MonoBehaviour
 
 		if(!Global.survival)
 		{
-			string name = "sc";
-			// Picks the scene sc1 to sc10 from the last digit of the index, plus one; 21, 22, 25
-			// and 26 swap to other scenes, so 21 loads sc2 rather than sc2 by default.
-			switch(Global.currentLevelIndex)
-			{
-			case 21:
-				name += "2";
-				break;
-			case 22:
-				name += "1";
-				break;
-			case 25:
-				name += "6";
-				break;
-			case 26:
-				name += "5";
-				break;
-			default:
-				name += ((Global.currentLevelIndex % 10) + 1).ToString();
-				break;
-			}
-			
-			Application.LoadLevelAsync(name);
+			Application.LoadLevelAsync(SceneName(Global.currentLevelIndex));
 		}
 		else
 		{
@@ -188,6 +166,33 @@ public class ResultWindow : MonoBehaviour
 		}
 		StartCoroutine(GameInterface.instance.Loading());
 		loading = true;
+	}
+
+	public static string SceneName(int levelIndex)
+	{
+		string name = "sc";
+		// Picks the scene sc1 to sc10 from the last digit of the index, plus one; 21, 22, 25
+		// and 26 swap to other scenes, so 21 loads sc2 rather than sc2 by default.
+		switch(levelIndex)
+		{
+		case 21:
+			name += "2";
+			break;
+		case 22:
+			name += "1";
+			break;
+		case 25:
+			name += "6";
+			break;
+		case 26:
+			name += "5";
+			break;
+		default:
+			name += ((levelIndex % 10) + 1).ToString();
+			break;
+		}
+		
+		return name;
 	}
 
 	void Leaderboards()
@@ -230,12 +235,17 @@ public class ResultWindow : MonoBehaviour
 		}
 	}
 
+	public void SetPurchaseButtons()
+	{
+		SetPurchaseButtons(purchaseButton, purchaseText);
+	}
+
 	/// <summary>
 	/// Shows one offer in priority order: a free video unlock for gun, grenade, armor, health if
 	/// unowned, unlocked again after Global.lockTime and a video is ready, else a paid item, else
 	/// nothing.
 	/// </summary>
-	public void SetPurchaseButtons()
+	public static void SetPurchaseButtons(PurchaseButton purchaseButton, GameObject purchaseText)
 	{
 		if(PlayerPrefs.GetInt(Global.PlayerPrefsName.buyAll, 0) == 1)
 		{

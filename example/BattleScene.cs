@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class BattleScene
+{
+    public static void Register()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class LoaderScene
+{
+    public static void Register()
+    {
+    }
+}
