@@ -31,7 +31,7 @@ public static class Commands
         switch (words[0])
         {
             case "tap":
-                Vector2 spot = Spot(words[1]);
+                Vector2 spot = Spot(string.Join(" ", words, 1, words.Length - 1));
                 Touch(spot, TouchPhase.Began);
                 Host.Frame();
                 Host.SetTouches();
@@ -48,7 +48,8 @@ public static class Commands
                 break;
             case "drag":
                 int to = Array.IndexOf(words, "to");
-                Vector2 from = to == 2 ? Spot(words[1]) : new Vector2(Number(words[1]), Number(words[2]));
+                float x;
+                Vector2 from = to == 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x) ? new Vector2(x, Number(words[2])) : Spot(string.Join(" ", words, 1, to - 1));
                 Vector2 end = new Vector2(Number(words[to + 1]), Number(words[to + 2]));
                 Touch(from, TouchPhase.Began);
                 Host.Frame();

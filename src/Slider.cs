@@ -85,9 +85,12 @@ public class Slider : MonoBehaviour {
 	private void UpdateTextValue (int maxValue) {
 		float progress = (sliderButton.transform.position.x - xMin) / (xMax - xMin);
 		progress *= Global.maxLookSensitive;
-		// The +1 makes the far left read 1, not 0; the cap keeps the far right at the maximum
-		// instead of one above it.
-		int result = (int)progress + 1;
+		// Rounds to the nearest step, so a knob left where UpdateSlider put a saved value reads that
+		// value again; the far left reads 1, not 0, and the cap keeps the far right at the maximum.
+		int result = (int)(progress + 0.5f);
+		if (result < 1) {
+			result = 1;
+		}
 		if (result > maxValue) {
 			result = maxValue;
 		}
