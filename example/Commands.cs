@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public static class Commands
 {
-    const float AfterTap = 0.5f;
+    const float AfterTap = 0.6f;
 
     public static void Execute(string line)
     {

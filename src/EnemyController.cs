@@ -17,7 +17,8 @@ public class EnemyController : MonoBehaviour {
     float attackTime;
 
     void Update () {
-        if (paused || dead || Global.gameOver || PlayerController.instance == null) {
+        // Zombies that come while the game is paused wait too, as those paused by GameInterface do.
+        if (paused || dead || Global.gameOver || Global.pause) {
             return;
         }
         // The player is followed on the ground plane only: the zombie keeps its own height.
