@@ -126,12 +126,9 @@ public static class BattleScene
         game.grenadeEffect = effect;
 
         // The pause window comes in front of the tutorial's touch area, which may be showing, and its
-        // screen-wide box, just behind its buttons, keeps taps off the grenade button.
-        game.pauseWindow = Make.Hidden("Pause Window", ui);
-        game.pauseWindow.transform.localPosition = new Vector3(0, 0, -2);
-        BoxCollider backdrop = game.pauseWindow.AddComponent<BoxCollider>();
-        backdrop.size = new Vector3(20, 12, 0.1f);
-        backdrop.center = new Vector3(0, 0, 0.5f);
+        // screen-wide box keeps taps off the grenade button.
+        game.pauseWindow = Make.Popup("Pause Window", ui);
+        game.pauseWindow.SetActive(false);
         Make.Text("Pause Title", game.pauseWindow, 0, 2, "PAUSE", true);
         Make.Button("Resume", game.pauseWindow, 0, 0, game, "Pause");
         Make.Button("Menu", game.pauseWindow, 0, -1, game, "Menu");

@@ -69,6 +69,17 @@ public static class Make
         return button;
     }
 
+    /// <summary>A window at z=-2, in front of the blocker and the rest; its screen-wide box, just behind its buttons, keeps taps off what lies below.</summary>
+    public static GameObject Popup(string name, GameObject parent)
+    {
+        GameObject popup = Object(name, parent, 0, 0, -2);
+        popup.layer = InterfaceLayer;
+        BoxCollider backdrop = popup.AddComponent<BoxCollider>();
+        backdrop.size = new Vector3(20, 12, 0.1f);
+        backdrop.center = new Vector3(0, 0, 0.5f);
+        return popup;
+    }
+
     /// <summary>The interface camera with the TouchManager, looking along +z at the interface.</summary>
     public static Camera InterfaceCamera(float x = 0, float y = 0)
     {

@@ -60,7 +60,7 @@ public static class MenuScene
             bar.bottomText = Make.Text("Bar bottom", bar.gameObject, 0, -0.25f);
             menu.purchaseBar = bar;
 
-            GameObject popup = Popup("Two buttons popup", root);
+            GameObject popup = Make.Popup("Two buttons popup", root);
             TwoButtonsPopup two = popup.AddComponent<TwoButtonsPopup>();
             two.popupText = Make.Text("Popup question", popup, 0, 1);
             two.leftButtonText = Make.Text("Left button text", Make.Button("Left button", popup, -2, -1, two, "LeftButtonPressed").gameObject, 0, 0);
@@ -68,14 +68,14 @@ public static class MenuScene
             popup.SetActive(false);
             menu.twoButtonsPopup = two;
 
-            popup = Popup("One button popup", root);
+            popup = Make.Popup("One button popup", root);
             OneButtonPopup one = popup.AddComponent<OneButtonPopup>();
             one.popupText = Make.Text("Popup text", popup, 0, 1);
             one.buttonText = Make.Text("Popup OK text", Make.Button("Popup OK", popup, 0, -1, one, "ButtonPressed").gameObject, 0, 0);
             popup.SetActive(false);
             menu.oneButtonPopup = one;
 
-            popup = Popup("Bought popup", root);
+            popup = Make.Popup("Bought popup", root);
             BoughtPopup bought = popup.AddComponent<BoughtPopup>();
             bought.spriteRenderer = Make.Picture("Bought picture", popup, 0, 2.5f);
             bought.popupTopText = Make.Text("Bought top", popup, 0, 1.2f);
@@ -87,17 +87,6 @@ public static class MenuScene
             // Last, so the sliders clamp their knobs before the release reaches them.
             Make.InterfaceCamera();
         });
-    }
-
-    /// <summary>A hidden popup in front of the blocker; its screen-wide box, just behind its buttons, keeps taps off the pane below.</summary>
-    static GameObject Popup(string name, GameObject root)
-    {
-        GameObject popup = Make.Object(name, root, 0, 0, -2);
-        popup.layer = Make.InterfaceLayer;
-        BoxCollider backdrop = popup.AddComponent<BoxCollider>();
-        backdrop.size = new Vector3(20, 12, 0.1f);
-        backdrop.center = new Vector3(0, 0, 0.5f);
-        return popup;
     }
 
     /// <summary>A shop pane: per column button 0 (hidden), 1 (video, with countdown and owned marks), 2 (buy, with price).</summary>

@@ -6,7 +6,7 @@ public class GPSManager
 {
     static GPSManager current;
 
-    // Made at first use. Setting it to null makes the next use start a fresh, signed-out service.
+    // Made at first use.
     public static GPSManager instance
     {
         get
@@ -15,7 +15,6 @@ public class GPSManager
                 current = new GPSManager();
             return current;
         }
-        set { current = value; }
     }
 
     bool loggedIn;

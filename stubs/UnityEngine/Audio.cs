@@ -24,10 +24,6 @@ namespace UnityEngine
             playing = true;
         }
 
-        public void Stop()
-        {
-            playing = false;
-        }
     }
 
     public class AudioListener : Behaviour

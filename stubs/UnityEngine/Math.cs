@@ -40,24 +40,9 @@ namespace UnityEngine
             return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
         }
 
-        public static Vector2 operator +(Vector2 a, Vector2 b)
-        {
-            return new Vector2(a.x + b.x, a.y + b.y);
-        }
-
         public static Vector2 operator -(Vector2 a, Vector2 b)
         {
             return new Vector2(a.x - b.x, a.y - b.y);
-        }
-
-        public static Vector2 operator *(Vector2 a, float d)
-        {
-            return new Vector2(a.x * d, a.y * d);
-        }
-
-        public static Vector2 operator *(float d, Vector2 a)
-        {
-            return new Vector2(a.x * d, a.y * d);
         }
 
         public static implicit operator Vector3(Vector2 v)
@@ -353,9 +338,6 @@ namespace UnityEngine
 
         public static float Abs(float f) { return System.Math.Abs(f); }
         public static int Abs(int i) { return System.Math.Abs(i); }
-        public static float Sqrt(float f) { return (float)System.Math.Sqrt(f); }
-        public static float Sin(float f) { return (float)System.Math.Sin(f); }
-        public static float Cos(float f) { return (float)System.Math.Cos(f); }
         public static float Acos(float f) { return (float)System.Math.Acos(f); }
         public static float Atan2(float y, float x) { return (float)System.Math.Atan2(y, x); }
         public static float Min(float a, float b) { return a < b ? a : b; }
@@ -372,33 +354,13 @@ namespace UnityEngine
             return value > max ? max : value;
         }
 
-        public static int Clamp(int value, int min, int max)
-        {
-            if (value < min)
-            {
-                return min;
-            }
-            return value > max ? max : value;
-        }
 
         public static float Clamp01(float value)
         {
             return Clamp(value, 0f, 1f);
         }
 
-        public static bool Approximately(float a, float b)
-        {
-            return Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), float.Epsilon * 8f);
-        }
 
-        public static float MoveTowards(float current, float target, float maxDelta)
-        {
-            if (Abs(target - current) <= maxDelta)
-            {
-                return target;
-            }
-            return current + System.Math.Sign(target - current) * maxDelta;
-        }
     }
 
     public static class Random
@@ -458,10 +420,5 @@ namespace UnityEngine
 
         public Vector3 center { get; set; }
         public Vector3 size { get; set; }
-
-        public Vector3 extents
-        {
-            get { return size * 0.5f; }
-        }
     }
 }

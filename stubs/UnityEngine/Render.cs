@@ -49,12 +49,6 @@ namespace UnityEngine
             vectors[name] = value;
         }
 
-        public Vector4 GetVector(string name)
-        {
-            Vector4 value;
-            vectors.TryGetValue(name, out value);
-            return value;
-        }
     }
 
     public class TextMesh : Component
