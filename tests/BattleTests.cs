@@ -238,4 +238,44 @@ public class BattleTests
         s.Do("key Escape", "wait 8");
         Assert.Equal(25, PlayerController.instance.GetArmor());
     }
+
+    [Fact]
+    public void RadarShowsTheZombiesAndAfterLookingAwayTheGunMissesThenReloads()
+    {
+        using var s = new Session();
+        ToStages(s);
+        s.Do("tap Stage1");
+        SkipTutorial(s);
+        s.Do("wait 1");
+        Assert.Equal(WavesController.instance.enemyList.Count, System.Array.FindAll(Navigator.dots, d => d != null).Length);
+
+        float yaw = PlayerController.instance.transform.eulerAngles.y;
+        s.Do("drag 0 360 to 850 360");
+        Assert.True(PlayerController.instance.transform.eulerAngles.y > yaw + 30);
+        string empty = s.Do(Fire + "6.5", "show");
+        Assert.Contains("text Gun Clip: 0", empty);
+        Assert.Equal(3, WavesController.instance.GetEnemyLeftCount());
+        Assert.Contains("text Gun Clip: 30", s.Do("wait 2", "show"));
+    }
+
+    [Fact]
+    public void LateLevelsGetFogRainAndTheirColourAndWideScreensPushTheSidesOut()
+    {
+        using var s = new Session(false);
+        PlayerPrefs.SetInt(Global.PlayerPrefsName.level, 21);
+        PlayerPrefs.SetInt(Global.PlayerPrefsName.tutorial, 1);
+        Program.Start();
+        s.Do("wait 3", "tap Play", "tap Normal", "tap Next", "tap Next", "tap Stage21", "tap Stage21");
+        GameInterface game = GameInterface.instance;
+        Assert.True(GameObject.Find("Rain") != null && GameObject.Find("Flare") != null);
+        Assert.Equal(new Color(109f / 255f, 125f / 255f, 133f / 255f), game.sandbaxRenderer.material.color);
+        Assert.True(game.fadeController.gameObject.activeSelf);
+        s.Do("wait 2.1");
+        Assert.False(game.fadeController.gameObject.activeSelf);
+
+        // 16:9 is wider than the 4:3 design by (16/9 - 4/3) x the camera's half-height of 5.
+        Assert.Equal(ScreenRatio.Ratio169, Device.ScreenAspect);
+        Assert.Equal(-2.22f, GameObject.Find("Left Side").transform.localPosition.x, 2);
+        Assert.Equal(2.22f, GameObject.Find("Right Side").transform.localPosition.x, 2);
+    }
 }

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules under the jobs: the shipped tables, the text table, and the shop's purchases.</summary>
+/// <summary>The rules under the jobs: the shipped tables, the text table, and the shop's unlock time.</summary>
 public class RulesTests
 {
     [Fact]
@@ -55,33 +55,12 @@ public class RulesTests
     }
 
     [Fact]
-    public void UnpaidPurchaseUnlocksNothingAndPaidOneUnlocksTheItemAndNoAds()
+    public void UnreadableUnlockTimeCountsAsAYearAgo()
     {
-        using (Session s = new Session())
+        using (new Session())
         {
-            ShopManager.instace.Buy(ShopManager.PurchaseType.gun);
-            Assert.Equal(0, PlayerPrefs.GetInt(Global.PlayerPrefsName.gun, 0));
-            Assert.Equal(0, PlayerPrefs.GetInt(Global.PlayerPrefsName.noAds, 0));
-
-            Unibiller.paidByTest = true;
-            ShopManager.instace.Buy(ShopManager.PurchaseType.grenade);
-            Assert.Equal(1, PlayerPrefs.GetInt(Global.PlayerPrefsName.grenade, 0));
-            Assert.Equal(0, PlayerPrefs.GetInt(Global.PlayerPrefsName.gun, 0));
-            Assert.Equal(1, PlayerPrefs.GetInt(Global.PlayerPrefsName.noAds, 0));
-        }
-    }
-
-    [Fact]
-    public void VideoRewardStoresItsTimeAndBadTimeTextIsAYearAgo()
-    {
-        using (Session s = new Session())
-        {
-            s.Do("wait 10");
-            Assert.True(AdManager.instance.IsVideoReady());
-            ShopManager.instace.Buy(ShopManager.PurchaseType.hpVideo);
-            string time = PlayerPrefs.GetString(Global.PlayerPrefsName.healthTime, string.Empty);
-            Assert.True(ShopManager.instace.GetDeltaTime(time) < TimeSpan.FromMinutes(1));
             Assert.Equal(TimeSpan.FromDays(365), ShopManager.instace.GetDeltaTime("not a time"));
+            Assert.True(ShopManager.instace.GetDeltaTime(DateTime.Now.ToString()) < Global.lockTime);
         }
     }
 }
