@@ -52,22 +52,24 @@ namespace UnityEngine
         /// </summary>
         public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject prefab = original as GameObject;
-            if (prefab == null || prefab.prefabBuilder == null)
-                throw new System.NotSupportedException("Only registered prefabs can be instantiated: " + original);
-            return Host.Build(prefab.prefabBuilder, null) as T;
+            return Host.Build(Builder(original), null) as T;
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            GameObject prefab = original as GameObject;
-            if (prefab == null || prefab.prefabBuilder == null)
-                throw new System.NotSupportedException("Only registered prefabs can be instantiated: " + original);
-            return Host.Build(prefab.prefabBuilder, root =>
+            return Host.Build(Builder(original), root =>
             {
                 root.transform.position = position;
                 root.transform.rotation = rotation;
             }) as T;
+        }
+
+        static System.Func<GameObject> Builder(Object original)
+        {
+            GameObject prefab = original as GameObject;
+            if (prefab == null || prefab.prefabBuilder == null)
+                throw new System.NotSupportedException("Only registered prefabs can be instantiated: " + original);
+            return prefab.prefabBuilder;
         }
 
         public static void Destroy(Object obj)
