@@ -13,7 +13,8 @@ public static class MoPubUniversal
     public static event System.Action VideoInterstitialClosedEvent;
     public static event System.Action<string> VideoAdFinishedEvent;
 
-    // Video ad units loaded and not yet shown. Replaced, never changed in place.
+    // Interstitial and video ad units loaded and not yet shown. Replaced, never changed in place.
+    static ImmutableHashSet<string> readyInterstitials = ImmutableHashSet<string>.Empty;
     static ImmutableHashSet<string> readyVideos = ImmutableHashSet<string>.Empty;
 
     static bool Online
@@ -30,6 +31,7 @@ public static class MoPubUniversal
     {
         if (Online)
         {
+            readyInterstitials = readyInterstitials.Add(adUnitId);
             Debug.Log("MoPub: interstitial " + adUnitId + " received");
             InterstitialReceivedEvent?.Invoke();
         }
@@ -42,6 +44,12 @@ public static class MoPubUniversal
 
     public static void ShowInterstitial(string adUnitId)
     {
+        if (adUnitId == null || !readyInterstitials.Contains(adUnitId))
+        {
+            Debug.Log("MoPub: no interstitial " + adUnitId + " ready to show");
+            return;
+        }
+        readyInterstitials = readyInterstitials.Remove(adUnitId);
         Debug.Log("MoPub: interstitial " + adUnitId + " shown");
         Debug.Log("MoPub: interstitial " + adUnitId + " closed");
         InterstitialClosedEvent?.Invoke();

@@ -5,9 +5,7 @@ using UnityEngine;
 
 public enum UnibillState
 {
-    SUCCESS,
-    SUCCESS_WITH_ERRORS,
-    CRITICAL_ERROR
+    SUCCESS
 }
 
 public class PurchasableItem

@@ -21,7 +21,6 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork
     }
 
@@ -63,9 +62,7 @@ namespace UnityEngine
     {
         Began,
         Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Stationary
     }
 
     public struct Touch
@@ -77,7 +74,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Escape,
         H,
         L

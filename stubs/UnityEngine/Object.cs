@@ -84,12 +84,12 @@ namespace UnityEngine
                 obj.destroyed = true;
         }
 
+        // The game only destroys at once (a delay of 0).
         public static void Destroy(Object obj, float delay)
         {
-            if (delay <= 0f)
-                Destroy(obj);
-            else if (obj != null)
-                Host.DestroyLater(obj, delay);
+            if (delay > 0f)
+                throw new System.NotSupportedException("Only Destroy(obj, 0) is stood in for");
+            Destroy(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)

@@ -15,8 +15,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -45,8 +43,6 @@ namespace UnityEngine
                     found = true;
                     nearest = t;
                     hit.collider = box;
-                    hit.distance = t;
-                    hit.point = ray.GetPoint(t);
                 }
             }
             return found;

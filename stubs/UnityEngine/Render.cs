@@ -7,8 +7,6 @@ namespace UnityEngine
     {
         Material material_;
 
-        public bool enabled { get; set; } = true;
-
         public Material material
         {
             get
@@ -19,16 +17,15 @@ namespace UnityEngine
                 }
                 return material_;
             }
-            set { material_ = value; }
         }
 
-        // A unit box scaled by the transform.
+        // The size of a unit box scaled by the transform.
         public Bounds bounds
         {
             get
             {
                 Vector3 s = transform.lossyScale;
-                return new Bounds(transform.position, new Vector3(System.Math.Abs(s.x), System.Math.Abs(s.y), System.Math.Abs(s.z)));
+                return new Bounds { size = new Vector3(System.Math.Abs(s.x), System.Math.Abs(s.y), System.Math.Abs(s.z)) };
             }
         }
     }

@@ -55,7 +55,6 @@ namespace UnityEngine
 
         public Vector3 localEulerAngles
         {
-            get { return localRot.eulerAngles; }
             set { localRot = Quaternion.Euler(value); }
         }
 
