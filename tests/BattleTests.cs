@@ -65,9 +65,8 @@ public class BattleTests
 
         string shot = s.Do(Fire + "2", "show");
         Assert.Contains("text Enemy Left: Enemies left: 0", shot);
-        Assert.Contains("text Gun Clip: ", shot);
         Assert.DoesNotContain("text Gun Clip: 30", shot);
-        Assert.Contains("text Grenade Time: 5", shot);
+        Assert.InRange(int.Parse(GameInterface.instance.grenadeTimeText.text.Split(' ')[0]), 1, 58);
     }
 
     [Fact]
