@@ -331,24 +331,14 @@ namespace UnityEngine
 
     public struct Ray
     {
-        Vector3 origin_;
-        Vector3 direction_;
-
         public Ray(Vector3 origin, Vector3 direction)
         {
-            origin_ = origin;
-            direction_ = direction.normalized;
+            this.origin = origin;
+            this.direction = direction.normalized;
         }
 
-        public Vector3 origin
-        {
-            get { return origin_; }
-        }
-
-        public Vector3 direction
-        {
-            get { return direction_; }
-        }
+        public Vector3 origin { get; }
+        public Vector3 direction { get; }
     }
 
     public struct Bounds
