@@ -89,6 +89,11 @@ public class Navigator : MonoBehaviour
 
 
 				}
+				else
+				{
+					//clear the dot of an enemy out of range
+					Destroy (dots[i]);
+				}
 			}
 			else 
 			{

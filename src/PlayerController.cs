@@ -52,8 +52,8 @@ public class PlayerController : MonoBehaviour {
 
     void Start () {
         Global.gameCount++;
-        sensitivityX = 1 + PlayerPrefs.GetInt(Global.PlayerPrefsName.lookSensitive, 5) / 2;
-        sensitivityY = 1 + PlayerPrefs.GetInt(Global.PlayerPrefsName.lookSensitive, 5) / 2;
+        sensitivityX = 1 + PlayerPrefs.GetInt(Global.PlayerPrefsName.lookSensitive, 5) / 2f;
+        sensitivityY = 1 + PlayerPrefs.GetInt(Global.PlayerPrefsName.lookSensitive, 5) / 2f;
 
         int gunIndex = 0;
 

@@ -24,15 +24,14 @@ public class ShopController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Keeps buttons within the range minX..maxX; the test reads the local x but writes the
-        // world x.
+        // Keeps buttons' local x within the range minX..maxX.
         for (int i = 0; i < leftButtons.Length; ++i)
         {
             if(leftButtons[i].transform.localPosition.x  < minX)
             {
-                Vector3 pos = leftButtons[i].transform.position;
+                Vector3 pos = leftButtons[i].transform.localPosition;
                 pos.x = minX;
-                leftButtons[i].transform.position = pos;
+                leftButtons[i].transform.localPosition = pos;
             }
         }
 
@@ -40,9 +39,9 @@ public class ShopController : MonoBehaviour
         {
             if(rightButtons[i].transform.localPosition.x > maxX)
             {
-                Vector3 pos = rightButtons[i].transform.position;
+                Vector3 pos = rightButtons[i].transform.localPosition;
                 pos.x = maxX;
-                rightButtons[i].transform.position = pos;
+                rightButtons[i].transform.localPosition = pos;
             }
         }
 

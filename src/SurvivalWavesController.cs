@@ -25,12 +25,12 @@ public class SurvivalWavesController : WavesController {
     }
     void RandomWave () {
         // Weighted pick: the first wave whose running total of probabilities reaches the roll is
-        // chosen.
+        // chosen; the last wave when float drift leaves the roll above every total.
         float random = Random.Range(0, totalProbability);
         float probability = 0;
         for (int i = 0; i < waves.Count; i++) {
             probability += ((Wave)waves[i]).GetPropability();
-            if (random <= probability) {
+            if (random <= probability || i == waves.Count - 1) {
                 currentWaveIndex = i;
                 waveCount++;
                 // Every wavesCountToProgress waves, the extra HP and damage step up by one; zero

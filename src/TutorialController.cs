@@ -95,11 +95,14 @@ public class TutorialController : Touchable
 	}
 
 	/// <summary>
-	/// Touches after end still advance the step past the array; the index then only grows.
+	/// Touches after end are ignored while the 1 second wait runs.
 	/// </summary>
 	public override void OnTouchDown(Vector2 pos)
 	{
-		NextStep();
+		if(!end)
+		{
+			NextStep();
+		}
 	}
 
 	void EndTutorial()
